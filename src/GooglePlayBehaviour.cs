@@ -67,7 +67,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 
 		// Difficulty values 0 to 4 each map to one leaderboard and one local key; any other value
 		// posts nothing and stores nothing.
-		switch(GameStateMachine.g_Instance.GetDifficulty())
+		switch(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetDifficulty())
 		{
 		case 0: // VERY EASY
 			// The score is read again inside the callback, so a change to m_Score before the

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// Central scene store: UI lists, targets, audio and store flags, plus the button handlers that
 /// drive GameStateMachine.
 /// </summary>
-public class ReferenceManager : MonoBehaviour
+public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
 {
     #region Containers
     [HideInInspector]
