@@ -22,6 +22,7 @@ public class AdManager : MonoBehaviour {
 
 	public void DestroyBanner(){
 		bannerView.Destroy ();
+		bannerView = null;
 	}
 
 	public void DestroyInterstitial(){
