@@ -67,7 +67,7 @@ public static class Program
 		EngineLoop.Frame(FrameTime);
 	}
 
-	/// <summary>Runs one typed line: `wait S`, or `[Component.]Method [int]` clicked on that component (ReferenceManager when none is named). Returns what is to be said, or null.</summary>
+	/// <summary>Runs one typed line: `wait S`, or `[Component.]Method [int]` clicked on that component (ReferenceManager when none is named) in a frame that then runs to its end. Returns what is to be said, or null.</summary>
 	public static string Execute(string line)
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -104,6 +104,7 @@ public static class Program
 		{
 			UnityEngine.Debug.LogError(e.InnerException);
 		}
+		EngineLoop.Frame(FrameTime);
 		return null;
 	}
 

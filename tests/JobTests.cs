@@ -185,8 +185,6 @@ public class JobTests
 		Game.Start();
 		Game.Do("ToggleMusicSettings");
 		Game.Do("ToggleSoundSettings");
-		Assert.Contains("music playing", Game.Screen);
-		Game.Wait(1 / 60f);
 		Assert.Contains("sound off, music stopped", Game.Screen);
 		Assert.Contains("ui SoundButton gray", Game.Screen);
 
@@ -196,7 +194,6 @@ public class JobTests
 
 		Game.Do("ToggleMusicSettings");
 		Game.Do("ToggleSoundSettings");
-		Game.Wait(1 / 60f);
 		Assert.Contains("sound on, music playing", Game.Screen);
 		Assert.Contains("ui SoundButton white", Game.Screen);
 	}
