@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -73,16 +74,15 @@ public static class Program
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words.Length > 2)
 			return "unknown line: " + line.Trim();
-		int argument = 0;
-		if (words.Length == 2 && !int.TryParse(words[1], out argument))
-			return "unknown line: " + line.Trim();
-
-		if (words[0] == "wait")
+		if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
 		{
-			for (int frame = 0; frame < argument * 60; frame++)
+			for (int frame = 0; frame < Math.Round(seconds * 60); frame++)
 				EngineLoop.Frame(FrameTime);
 			return null;
 		}
+		int argument = 0;
+		if (words.Length == 2 && !int.TryParse(words[1], out argument))
+			return "unknown line: " + line.Trim();
 
 		string componentName = "ReferenceManager", methodName = words[0];
 		int dot = words[0].LastIndexOf('.');
@@ -151,9 +151,9 @@ public static class Program
 			for (int i = 0; i < canvas.transform.childCount; i++)
 				Describe(canvas.transform.GetChild(i).gameObject, "", screen);
 		foreach (Target target in UnityEngine.Object.FindObjectsOfType<Target>())
-			screen.AppendLine("target " + target.name + " sides " + target.transform.childCount + " z " + target.transform.rotation.eulerAngles.z.ToString("0.0"));
+			screen.AppendLine("target " + target.name + " sides " + target.transform.childCount + " z " + target.transform.rotation.eulerAngles.z.ToString("0.0") + " at " + (Vector2)target.transform.position);
 		foreach (BulletView view in BulletsInFlight())
-			screen.AppendLine("bullet " + Colour(view.m_Bullet.m_Color) + " distance " + view.m_Distance.ToString("0.00") + " facing " + Colour(view.m_FacingColour));
+			screen.AppendLine("bullet " + Colour(view.m_Bullet.m_Color) + " distance " + view.m_Distance.ToString("0.00") + " facing " + Colour(view.m_FacingColour) + " at " + (Vector2)view.m_Bullet.transform.position);
 		BannerView banner = g_SingletonMonoBehaviour<AdManager>.g_Instance.GetBanner();
 		screen.AppendLine(banner != null && banner.IsShowing ? "banner up" : "no banner");
 		screen.AppendLine("sound " + (PlayerPrefs.GetInt("Sound") == 1 ? "on" : "off") + ", music " + (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Music.isPlaying ? "playing" : "stopped"));

@@ -31,7 +31,7 @@ namespace UnityEngine
 			return current + gap * (maxDistanceDelta / distance);
 		}
 
-		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
+		public override string ToString() { return "(" + x.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + ")"; }
 	}
 
 	public struct Vector3

@@ -42,8 +42,7 @@ static class Game
 
 	public static void Wait(float seconds)
 	{
-		for (int frame = 0; frame < Math.Round(seconds * 60); frame++)
-			EngineLoop.Frame(Program.FrameTime);
+		Do("wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	public static string Screen { get { return Program.Screen(); } }
