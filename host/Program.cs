@@ -121,13 +121,13 @@ public static class Program
 				continue;
 			Vector3 centre = target.transform.position;
 			double towards = Angle(at - centre);
-			ColorChecker facing = target.GetComponentsInSides().OrderBy(side => Gap(Angle(side.transform.position - centre), towards)).First();
+			ColorChecker facing = Sides(target).OrderBy(side => Gap(Angle(side.transform.position - centre), towards)).First();
 			views.Add(new BulletView { m_Bullet = bullet, m_Target = target, m_Distance = Vector3.Distance(centre, at), m_FacingColour = facing.m_Color });
 		}
 		return views;
 	}
 
-	static ColorChecker[] GetComponentsInSides(this Target target)
+	static ColorChecker[] Sides(Target target)
 	{
 		List<ColorChecker> sides = new List<ColorChecker>();
 		for (int i = 0; i < target.transform.childCount; i++)

@@ -50,7 +50,6 @@ namespace UnityEngine
 		float m_Z;
 		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(Vector3 euler) { return new Quaternion { m_Z = euler.z }; }
-		public static Quaternion Euler(float x, float y, float z) { return new Quaternion { m_Z = z }; }
 
 		/// <summary>Reported in 0..360, as Unity does.</summary>
 		public Vector3 eulerAngles
@@ -86,7 +85,6 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Lerp(float a, float b, float t) { t = Math.Clamp(t, 0f, 1f); return a + (b - a) * t; }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 	}
 
 	public static class Random
@@ -94,7 +92,6 @@ namespace UnityEngine
 		static System.Random s_Random = new System.Random();
 		/// <summary>The upper bound is excluded.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
 	}
 
 	public static class Time
@@ -266,7 +263,6 @@ namespace UnityEngine
 		bool m_Active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -275,7 +271,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)m_Components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 

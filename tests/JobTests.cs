@@ -77,10 +77,17 @@ public class JobTests
 		Game.Start();
 		Game.Do("StartGame 1");
 
-		Game.Score(1);
+		BulletBehaviour nearest = null;
+		Game.PlayUntil(() =>
+		{
+			if (Game.Refs.m_Score == 0)
+				nearest = Program.BulletsInFlight().OrderBy(b => b.m_Distance).First().m_Bullet;
+			return Game.Refs.m_Score == 1;
+		});
 		Assert.Equal(1, Game.Refs.m_SoundOK.playCount);
 		Assert.Equal(0, Game.Refs.m_SoundWRONG.playCount);
-		Assert.Contains(g_SingletonMonoBehaviour<ObjectPool>.g_Instance.g_BulletPool, pooled => pooled.m_Bullet.transform.parent == g_SingletonMonoBehaviour<ObjectPool>.g_Instance.transform && pooled.m_Bullet.GetComponent<BulletBehaviour>().m_Color >= 0 && !pooled.m_Bullet.activeSelf);
+		Assert.False(nearest.gameObject.activeSelf);
+		Assert.Contains(nearest.GetPool(), g_SingletonMonoBehaviour<ObjectPool>.g_Instance.g_BulletPool);
 		Game.Wait(1 / 60f);
 		Assert.Contains("ui Gameplay/Score/Text: \"1\"", Game.Screen);
 
@@ -119,7 +126,6 @@ public class JobTests
 		Assert.DoesNotContain("ui GameOver", Game.Screen);
 		Game.Do("Home");
 		Assert.Equal((int)eState.MAINMENU, Game.State);
-		Game.Wait(1 / 60f);
 		Assert.DoesNotContain("target", Game.Screen);
 		Assert.Contains("ui MainMenu/Button/Text 1", Game.Screen);
 	}
