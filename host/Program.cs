@@ -121,18 +121,10 @@ public static class Program
 				continue;
 			Vector3 centre = target.transform.position;
 			double towards = Angle(at - centre);
-			ColorChecker facing = Sides(target).OrderBy(side => Gap(Angle(side.transform.position - centre), towards)).First();
+			ColorChecker facing = target.m_ColorCheckers.OrderBy(side => Gap(Angle(side.transform.position - centre), towards)).First().GetComponent<ColorChecker>();
 			views.Add(new BulletView { m_Bullet = bullet, m_Target = target, m_Distance = Vector3.Distance(centre, at), m_FacingColour = facing.m_Color });
 		}
 		return views;
-	}
-
-	static ColorChecker[] Sides(Target target)
-	{
-		List<ColorChecker> sides = new List<ColorChecker>();
-		for (int i = 0; i < target.transform.childCount; i++)
-			sides.Add(target.transform.GetChild(i).GetComponent<ColorChecker>());
-		return sides.ToArray();
 	}
 
 	static double Angle(Vector3 v) { return Math.Atan2(v.y, v.x) * 180.0 / Math.PI; }
@@ -151,7 +143,7 @@ public static class Program
 			for (int i = 0; i < canvas.transform.childCount; i++)
 				Describe(canvas.transform.GetChild(i).gameObject, "", screen);
 		foreach (Target target in UnityEngine.Object.FindObjectsOfType<Target>())
-			screen.AppendLine("target " + target.name + " sides " + target.transform.childCount + " z " + target.transform.rotation.eulerAngles.z.ToString("0.0") + " at " + (Vector2)target.transform.position);
+			screen.AppendLine("target " + target.name + " sides " + target.m_ColorCheckers.Count + " z " + target.transform.rotation.eulerAngles.z.ToString("0.0") + " at " + (Vector2)target.transform.position);
 		foreach (BulletView view in BulletsInFlight())
 			screen.AppendLine("bullet " + Colour(view.m_Bullet.m_Color) + " distance " + view.m_Distance.ToString("0.00") + " facing " + Colour(view.m_FacingColour) + " at " + (Vector2)view.m_Bullet.transform.position);
 		BannerView banner = g_SingletonMonoBehaviour<AdManager>.g_Instance.GetBanner();
