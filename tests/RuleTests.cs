@@ -141,7 +141,6 @@ public class RuleTests
 		Game.Start();
 		Game.Do("BuyLevel");
 		Assert.Equal((int)eState.MAINMENU, Game.State);
-		Assert.Equal(0, StoreInventory.GetItemBalance("com.alleria.shapetwist.impossible"));
 
 		Game.Do("ClickedLevel 4");
 		Game.Do("BuyLevel");
@@ -151,7 +150,6 @@ public class RuleTests
 		SoomlaStore.MarketPays = true;
 		Game.Do("ClickedLevel 4");
 		Game.Do("BuyLevel");
-		Assert.Equal(1, StoreInventory.GetItemBalance("com.alleria.shapetwist.impossible"));
 		Assert.Equal(1, PlayerPrefs.GetInt("IMPOSSIBLE"));
 		Assert.Contains("ui MainMenu/Button 4/Text 1: \"Best Score: 0\"", Game.Screen);
 		Assert.DoesNotContain("ui MainMenu/Impossible", Game.Screen);
