@@ -88,7 +88,7 @@ public class AdManager : MonoBehaviour {
 		#if UNITY_ANDROID
 		string adUnitId = "INSERT_ANDROID_INTERSTITIAL_AD_UNIT_ID_HERE";
 		#elif UNITY_IOS
-		string adUnitId = "unexpected_platform";
+		string adUnitId = "INSERT_IOS_INTERSTITIAL_AD_UNIT_ID_HERE";
 		#else
 		string adUnitId = "unexpected_platform";
 		#endif

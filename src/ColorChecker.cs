@@ -33,7 +33,7 @@ public class ColorChecker : MonoBehaviour
                     
                 case g_Constants.OFF:
                     {
-                        if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundWRONG.isPlaying.Equals(false))
+                        if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundWRONG.isPlaying.Equals(true))
                         {
                             g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundWRONG.Stop();
                         }
@@ -59,7 +59,7 @@ public class ColorChecker : MonoBehaviour
 
                 case g_Constants.OFF:
                     {
-                        if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundOK.isPlaying.Equals(false))
+                        if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundOK.isPlaying.Equals(true))
                         {
                             g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_SoundOK.Stop();
                         }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 using UnityEngine.SocialPlatforms;
@@ -14,7 +15,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 	}
 
 
-	public void AuthentificateUser(){
+	public void AuthentificateUser(Action onSignedIn = null){
 		//AUTHENTIFICATE
 		if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
@@ -29,10 +30,11 @@ public class GooglePlayBehaviour : MonoBehaviour {
 				print ("SUCCESS - LOCAL USER");
 				
 				// A second sign-in goes through the active platform after the local user succeeds.
-				// Both of its outcomes are ignored.
+				// Its success runs onSignedIn, when one is given; a failure is ignored.
 				Social.Active.Authenticate(Social.localUser, (bool authentification_success) => {
 					switch(authentification_success){
 					case true:
+						if (onSignedIn != null) onSignedIn();
 						break;
 						
 						
@@ -56,174 +58,182 @@ public class GooglePlayBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sign-in starts asynchronously and is not awaited, so the score is reported at once, whether
-	/// or not sign-in has finished.
+	/// The score and the level are taken when this is called, since the caller zeroes the score
+	/// right after; a player who is not signed in yet is signed in first, and the score is reported
+	/// once that is through.
 	/// </summary>
 	public void PostHighScore(){
+		int score = ReferenceManager.g_Instance.m_Score;
+		int difficulty = g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetDifficulty();
+		Action post = () => {
+			// Difficulty values 0 to 4 each map to one leaderboard and one local key; any other value
+			// posts nothing and stores nothing.
+			switch(difficulty)
+			{
+			case 0: // VERY EASY
+				Social.ReportScore(score, "LEADERBOARD_ID_VERY_EASY",(bool success) => {
+					switch(success){
+					case false:
+						print("POSTED !OK");
+						print("YOUR_PLAY_GAMES_APP_ID");
+						print (GameInfo.ApplicationIdInitialized());
+						break;
+					
+					// The local best is updated only after the server accepts the post. A failed post
+					// never changes PlayerPrefs.
+					case true:
+						print ("Posted OK");
+						// On the first success the score is stored as is. After that it replaces the
+						// stored value only when strictly higher. For example, a stored 120 stays
+						// against 120 and becomes 150 against 150.
+						if(!PlayerPrefs.HasKey("HighScoreVeryEasy"))
+						{
+							PlayerPrefs.SetInt("HighScoreVeryEasy", score);
+						}
+						else
+						{
+							if(PlayerPrefs.GetInt("HighScoreVeryEasy") < score)
+							{
+								PlayerPrefs.SetInt("HighScoreVeryEasy", score);
+							}
+						}
+						break;
+					
+					
+					}
+				});
+				break;
+			case 1:
+				Social.ReportScore(score, "LEADERBOARD_ID_EASY",(bool success) => {
+					switch(success){
+					case false:
+						print("POSTED !OK");
+						print("YOUR_PLAY_GAMES_APP_ID");
+						print (GameInfo.ApplicationIdInitialized());
+						break;
+					
+					case true:
+						print ("Posted OK");
+						if(!PlayerPrefs.HasKey("HighScoreEasy"))
+						{
+							PlayerPrefs.SetInt("HighScoreEasy", score);
+						}
+						else
+						{
+							if(PlayerPrefs.GetInt("HighScoreEasy") < score)
+							{
+								PlayerPrefs.SetInt("HighScoreEasy", score);
+							}
+						}
+						break;
+					
+					
+					}
+				});
+				break;
+			case 2:
+				Social.ReportScore(score, "LEADERBOARD_ID_NORMAL",(bool success) => {
+					switch(success){
+					case false:
+						print("POSTED !OK");
+						print("YOUR_PLAY_GAMES_APP_ID");
+						print (GameInfo.ApplicationIdInitialized());
+						break;
+					
+					case true:
+						print ("Posted OK");
+						if(!PlayerPrefs.HasKey("HighScoreNormal"))
+						{
+							PlayerPrefs.SetInt("HighScoreNormal", score);
+						}
+						else
+						{
+							if(PlayerPrefs.GetInt("HighScoreNormal") < score)
+							{
+								PlayerPrefs.SetInt("HighScoreNormal", score);
+							}
+						}
+						break;
+					
+					
+					}
+				});
+				break;
+			case 3:
+				Social.ReportScore(score, "LEADERBOARD_ID_HARD",(bool success) => {
+					switch(success){
+					case false:
+						print("POSTED !OK");
+						print("YOUR_PLAY_GAMES_APP_ID");
+						print (GameInfo.ApplicationIdInitialized());
+						break;
+					
+					case true:
+						print ("Posted OK");
+						if(!PlayerPrefs.HasKey("HighScoreHard"))
+						{
+							PlayerPrefs.SetInt("HighScoreHard", score);
+						}
+						else
+						{
+							if(PlayerPrefs.GetInt("HighScoreHard") < score)
+							{
+								PlayerPrefs.SetInt("HighScoreHard", score);
+							}
+						}
+						break;
+					
+					
+					}
+				});
+				break;
+			case 4:
+				Social.ReportScore(score, "LEADERBOARD_ID_VERY_HARD",(bool success) => {
+					switch(success){
+					case false:
+						print("POSTED !OK");
+						print("YOUR_PLAY_GAMES_APP_ID");
+						print (GameInfo.ApplicationIdInitialized());
+						break;
+					
+					case true:
+						print ("Posted OK");
+						if(!PlayerPrefs.HasKey("HighScoreVeryHard"))
+						{
+							PlayerPrefs.SetInt("HighScoreVeryHard", score);
+						}
+						else
+						{
+							if(PlayerPrefs.GetInt("HighScoreVeryHard") < score)
+							{
+								PlayerPrefs.SetInt("HighScoreVeryHard", score);
+							}
+						}
+						break;
+					
+					
+					}
+				});
+				break;
+			}
+		};
+
 		if (!Social.localUser.authenticated || !Social.Active.localUser.authenticated)
 		{
-			AuthentificateUser();
+			AuthentificateUser(post);
 		}
-
-		// Difficulty values 0 to 4 each map to one leaderboard and one local key; any other value
-		// posts nothing and stores nothing.
-		switch(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetDifficulty())
+		else
 		{
-		case 0: // VERY EASY
-			// The score is read again inside the callback, so a change to m_Score before the
-			// callback runs is what gets saved locally.
-			Social.ReportScore(ReferenceManager.g_Instance.m_Score, "LEADERBOARD_ID_VERY_EASY",(bool success) => {
-				switch(success){
-				case false:
-					print("POSTED !OK");
-					print("YOUR_PLAY_GAMES_APP_ID");
-					print (GameInfo.ApplicationIdInitialized());
-					break;
-					
-				// The local best is updated only after the server accepts the post. A failed post
-				// never changes PlayerPrefs.
-				case true:
-					print ("Posted OK");
-					// On the first success the score is stored as is. After that it replaces the
-					// stored value only when strictly higher. For example, a stored 120 stays
-					// against 120 and becomes 150 against 150.
-					if(!PlayerPrefs.HasKey("HighScoreVeryEasy"))
-					{
-						PlayerPrefs.SetInt("HighScoreVeryEasy", ReferenceManager.g_Instance.m_Score);
-					}
-					else
-					{
-						if(PlayerPrefs.GetInt("HighScoreVeryEasy") < ReferenceManager.g_Instance.m_Score)
-						{
-							PlayerPrefs.SetInt("HighScoreVeryEasy", ReferenceManager.g_Instance.m_Score);
-						}
-					}
-					break;
-					
-					
-				}
-			});
-			break;
-		case 1:
-			Social.ReportScore(ReferenceManager.g_Instance.m_Score, "LEADERBOARD_ID_EASY",(bool success) => {
-				switch(success){
-				case false:
-					print("POSTED !OK");
-					print("YOUR_PLAY_GAMES_APP_ID");
-					print (GameInfo.ApplicationIdInitialized());
-					break;
-					
-				case true:
-					print ("Posted OK");
-					if(!PlayerPrefs.HasKey("HighScoreEasy"))
-					{
-						PlayerPrefs.SetInt("HighScoreEasy", ReferenceManager.g_Instance.m_Score);
-					}
-					else
-					{
-						if(PlayerPrefs.GetInt("HighScoreEasy") < ReferenceManager.g_Instance.m_Score)
-						{
-							PlayerPrefs.SetInt("HighScoreEasy", ReferenceManager.g_Instance.m_Score);
-						}
-					}
-					break;
-					
-					
-				}
-			});
-			break;
-		case 2:
-			Social.ReportScore(ReferenceManager.g_Instance.m_Score, "LEADERBOARD_ID_NORMAL",(bool success) => {
-				switch(success){
-				case false:
-					print("POSTED !OK");
-					print("YOUR_PLAY_GAMES_APP_ID");
-					print (GameInfo.ApplicationIdInitialized());
-					break;
-					
-				case true:
-					print ("Posted OK");
-					if(!PlayerPrefs.HasKey("HighScoreNormal"))
-					{
-						PlayerPrefs.SetInt("HighScoreNormal", ReferenceManager.g_Instance.m_Score);
-					}
-					else
-					{
-						if(PlayerPrefs.GetInt("HighScoreNormal") < ReferenceManager.g_Instance.m_Score)
-						{
-							PlayerPrefs.SetInt("HighScoreNormal", ReferenceManager.g_Instance.m_Score);
-						}
-					}
-					break;
-					
-					
-				}
-			});
-			break;
-		case 3:
-			Social.ReportScore(ReferenceManager.g_Instance.m_Score, "LEADERBOARD_ID_HARD",(bool success) => {
-				switch(success){
-				case false:
-					print("POSTED !OK");
-					print("YOUR_PLAY_GAMES_APP_ID");
-					print (GameInfo.ApplicationIdInitialized());
-					break;
-					
-				case true:
-					print ("Posted OK");
-					if(!PlayerPrefs.HasKey("HighScoreHard"))
-					{
-						PlayerPrefs.SetInt("HighScoreHard", ReferenceManager.g_Instance.m_Score);
-					}
-					else
-					{
-						if(PlayerPrefs.GetInt("HighScoreHard") < ReferenceManager.g_Instance.m_Score)
-						{
-							PlayerPrefs.SetInt("HighScoreHard", ReferenceManager.g_Instance.m_Score);
-						}
-					}
-					break;
-					
-					
-				}
-			});
-			break;
-		case 4:
-			Social.ReportScore(ReferenceManager.g_Instance.m_Score, "LEADERBOARD_ID_VERY_HARD",(bool success) => {
-				switch(success){
-				case false:
-					print("POSTED !OK");
-					print("YOUR_PLAY_GAMES_APP_ID");
-					print (GameInfo.ApplicationIdInitialized());
-					break;
-					
-				case true:
-					print ("Posted OK");
-					if(!PlayerPrefs.HasKey("HighScoreVeryHard"))
-					{
-						PlayerPrefs.SetInt("HighScoreVeryHard", ReferenceManager.g_Instance.m_Score);
-					}
-					else
-					{
-						if(PlayerPrefs.GetInt("HighScoreVeryHard") < ReferenceManager.g_Instance.m_Score)
-						{
-							PlayerPrefs.SetInt("HighScoreVeryHard", ReferenceManager.g_Instance.m_Score);
-						}
-					}
-					break;
-					
-					
-				}
-			});
-			break;
+			post();
 		}
 	}
 
 	public void ShowLaderboards(){
-		// Sign-in does not block here either, so the leaderboard UI is requested right away.
+		// The leaderboard UI is requested once sign-in is through.
 		if (!Social.localUser.authenticated || !Social.Active.localUser.authenticated)
 		{
-			AuthentificateUser();
+			AuthentificateUser(Social.ShowLeaderboardUI);
+			return;
 		}
 		Social.ShowLeaderboardUI();
 	}
@@ -232,7 +242,8 @@ public class GooglePlayBehaviour : MonoBehaviour {
 
 		if (!Social.localUser.authenticated || !Social.Active.localUser.authenticated)
 		{
-			AuthentificateUser();
+			AuthentificateUser(Social.ShowAchievementsUI);
+			return;
 		}
 		Social.ShowAchievementsUI();
 	}

@@ -17,7 +17,7 @@ public class Temp : MonoBehaviour {
 
 	public void createBullet()
 	{
-		if(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() == GameState.PAUSED)
+		if(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() == GameState.GAME)
 		{
 			Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_BulletArchetype, transform.position, Quaternion.identity);
 		}
