@@ -104,7 +104,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
     #region Public Functions
     public void SetStateMain()
     {
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.MAIN);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.MAIN);
 
 
 
@@ -229,7 +229,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
     {
         g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetDifficulty(game_difficulty);
 
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.GAME);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.GAME);
 
 
     }
@@ -241,7 +241,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
 
     public void Home()
     {
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.MAIN);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.MAIN);
     }
 
     /// <summary>
@@ -250,7 +250,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
     /// </summary>
     public void Input()
     {
-        if(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() != (int)GameState.GAME)
+        if(g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() != GameState.GAME)
         {
             return;
         }
@@ -324,12 +324,12 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
 
     public void StartTut()
     {
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.TUT);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.TUT);
     }
 
     public void ExitTut()
     {
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.MAIN);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.MAIN);
     }
 
 
@@ -338,7 +338,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
     /// </summary>
     public void InputInsane()
     {
-        if (g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() != (int)GameState.GAME)
+        if (g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetState() != GameState.GAME)
         {
             return;
         }
@@ -460,7 +460,7 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                     break;
                 }
         }
-        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState((int)GameState.IAP);
+        g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetState(GameState.IAP);
     }
 
     /// <summary>
