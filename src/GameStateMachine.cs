@@ -341,8 +341,8 @@ public class GameStateMachine : BasicStateMachine
     /// <summary>
     /// Each target eases toward its target z angle until it is within 0.5 degrees, then snaps to
     /// the exact angle, clears the rotating flag and records the final rotation on its Target. The
-    /// factor smoothDeltaTime * 20 means a frame at about 0.016 s covers roughly a third of the
-    /// remaining gap.
+    /// factor smoothDeltaTime * ROTATION_SPEED (20) means a frame at about 0.016 s covers roughly a
+    /// third of the remaining gap.
     /// </summary>
     private void RotateTargets()
     {
@@ -358,7 +358,7 @@ public class GameStateMachine : BasicStateMachine
                 // reaches the snap branch.
                 float temp = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation.eulerAngles.z;
 
-                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_RotationInfo.m_TargetRotation, Time.smoothDeltaTime * 20);
+                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_RotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
 
                 g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, temp));
             }
@@ -379,7 +379,7 @@ public class GameStateMachine : BasicStateMachine
             {
                 float temp = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation.eulerAngles.z;
 
-                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation, Time.smoothDeltaTime * 20);
+                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
 
                 g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, temp));
             }
@@ -410,7 +410,7 @@ public class GameStateMachine : BasicStateMachine
         g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation = 0;
         
         m_Timestep = 0;
-        m_Speed = 1;
+        m_Speed = g_Constants.BULLET_SPEED;
 
         // Every live BulletBehaviour in the scene is returned to the pool, not only those listed
         // in m_BulletsInUse.
@@ -597,7 +597,7 @@ public class GameStateMachine : BasicStateMachine
                 SetState((int)eState.LOADING);
                 // Set after SetState returns. If the state change enters MAINMENU synchronously,
                 // this still runs, since nothing there reads m_Speed.
-                m_Speed = 1.0f;
+                m_Speed = g_Constants.BULLET_SPEED;
 
                 break;
 
@@ -738,35 +738,35 @@ public class GameStateMachine : BasicStateMachine
                     // example, starting at 3.0 with a floor of 1.0 takes about 20 s. Very hard
                     // uses the same 1.0 floor as very easy.
                     case (int)eDifficultyLevel.VERYEASY:
-                        if (m_ResetTimerValue >= 1.0f)
+                        if (m_ResetTimerValue >= g_Constants.VERY_EASY_MODE_TIMER_MIN)
                         {
                             m_Timestep = Time.deltaTime;
                             m_ResetTimerValue = m_ResetTimerValue - m_Timestep / 10;
                         }
                         break;
                     case (int)eDifficultyLevel.EASY:
-                        if (m_ResetTimerValue >= 1.5f)
+                        if (m_ResetTimerValue >= g_Constants.EASY_MODE_TIMER_MIN)
                         {
                             m_Timestep = Time.deltaTime;
                             m_ResetTimerValue = m_ResetTimerValue - m_Timestep / 10;
                         }
                         break;
                     case (int)eDifficultyLevel.NORMAL:
-                        if (m_ResetTimerValue >= 2.0f)
+                        if (m_ResetTimerValue >= g_Constants.NORMAL_MODE_TIMER_MIN)
                         {
                             m_Timestep = Time.deltaTime;
                             m_ResetTimerValue = m_ResetTimerValue - m_Timestep / 10;
                         }
                         break;
                     case (int)eDifficultyLevel.HARD:
-                        if (m_ResetTimerValue >= 2.5f)
+                        if (m_ResetTimerValue >= g_Constants.HARD_MODE_TIMER_MIN)
                         {
                             m_Timestep = Time.deltaTime;
                             m_ResetTimerValue = m_ResetTimerValue - m_Timestep / 10;
                         }
                         break;
                     case (int)eDifficultyLevel.VERYHARD:
-                        if (m_ResetTimerValue >= 1.0f)
+                        if (m_ResetTimerValue >= g_Constants.VERY_EASY_MODE_TIMER_MIN)
                         {
                             m_Timestep = Time.deltaTime;
                             m_ResetTimerValue = m_ResetTimerValue - m_Timestep / 10;

@@ -125,8 +125,8 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                     // keep the names VERY_EASY, EASY, NORMAL and HARD.
                     g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "VERY_EASY"), g_Constants.TARGET_POSITION_VERY_EASY, Quaternion.identity);
 
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(3.5f);
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(3.5f);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.VERY_EASY_MODE_TIMER);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.VERY_EASY_MODE_TIMER);
 
                     m_CurrentTarget.GetComponent<Target>().SetResetPosition(g_Constants.TARGET_POSITION_VERY_EASY);
 
@@ -136,8 +136,8 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                 {
                     g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "EASY"), g_Constants.TARGET_POSITION_EASY, Quaternion.identity);
 
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(4.0f);
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(4.0f);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.EASY_MODE_TIMER);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.EASY_MODE_TIMER);
 
                     m_CurrentTarget.GetComponent<Target>().SetResetPosition(g_Constants.TARGET_POSITION_EASY);
 
@@ -148,8 +148,8 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                 {
                     g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "NORMAL"), g_Constants.TARGET_POSITION_NORMAL_HARD, Quaternion.identity);
 
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(4.5f);
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(4.5f);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.NORMAL_MODE_TIMER);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.NORMAL_MODE_TIMER);
 
                     m_CurrentTarget.GetComponent<Target>().SetResetPosition(g_Constants.TARGET_POSITION_NORMAL_HARD);
 
@@ -159,8 +159,8 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                 {
                     g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "HARD"), g_Constants.TARGET_POSITION_NORMAL_HARD, Quaternion.identity);
 
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(5.0f);
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(5.0f);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.HARD_MODE_TIMER);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.HARD_MODE_TIMER);
 
                     m_CurrentTarget.GetComponent<Target>().SetResetPosition(g_Constants.TARGET_POSITION_NORMAL_HARD);
 
@@ -175,8 +175,8 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
                     m_InsaneTarget.GetComponent<Target>().SetResetPosition(g_Constants.TARGET_POSITIONS_VERY_HARD[1]);
 
 
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(3.5f);
-                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(3.5f);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.VERY_EASY_MODE_TIMER);
+                    g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.VERY_EASY_MODE_TIMER);
 
                     
 
@@ -196,22 +196,22 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
             case 1:
                 g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "EASY"), g_Constants.TARGET_POSITIONS_VERY_HARD[0], Quaternion.identity);
                 m_InsaneTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "EASY"), g_Constants.TARGET_POSITIONS_VERY_HARD[1], Quaternion.identity);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(4.0f);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(4.0f);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.EASY_MODE_TIMER);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.EASY_MODE_TIMER);
 
                 
                 break;
             case 2:
                 g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "NORMAL"), g_Constants.TARGET_POSITIONS_VERY_HARD[0], Quaternion.identity);
                 m_InsaneTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "NORMAL"), g_Constants.TARGET_POSITIONS_VERY_HARD[1], Quaternion.identity);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(4.5f);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(4.5f);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.NORMAL_MODE_TIMER);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.NORMAL_MODE_TIMER);
                 break;
             case 3:
                 g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "HARD"), g_Constants.TARGET_POSITIONS_VERY_HARD[0], Quaternion.identity);
                 m_InsaneTarget = (GameObject)Instantiate(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_GameTargets.Find(obj => obj.name == "HARD"), g_Constants.TARGET_POSITIONS_VERY_HARD[1], Quaternion.identity);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(5f);
-                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(5f);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetTimer(g_Constants.HARD_MODE_TIMER);
+                g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.SetResetTimer(g_Constants.HARD_MODE_TIMER);
                 break;
         }
 
@@ -436,26 +436,26 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
         {
             case (int)GameDifficulty.EASY:
                 {
-                    score.GetComponent<Text>().text = "SCORE " + (15).ToString();
+                    score.GetComponent<Text>().text = "SCORE " + g_Constants.UNLOCK_EASY.ToString();
                     level_text.GetComponent<Text>().text = "EASY LEVEL";
 
                     break;
                 }
             case (int)GameDifficulty.NORMAL:
                 {
-                    score.GetComponent<Text>().text = "SCORE " + (10).ToString();
+                    score.GetComponent<Text>().text = "SCORE " + g_Constants.UNLOCK_NORMAL.ToString();
                     level_text.GetComponent<Text>().text = "NORMAL LEVEL";
                     break;
                 }
             case (int)GameDifficulty.HARD:
                 {
-                    score.GetComponent<Text>().text = "SCORE " + (5).ToString();
+                    score.GetComponent<Text>().text = "SCORE " + g_Constants.UNLOCK_HARD.ToString();
                     level_text.GetComponent<Text>().text = "HARD LEVEL";
                     break;
                 }
             case (int)GameDifficulty.VERY_HARD:
                 {
-                    score.GetComponent<Text>().text = "SCORE " + (2).ToString();
+                    score.GetComponent<Text>().text = "SCORE " + g_Constants.UNLOCK_V_HARD.ToString();
                     level_text.GetComponent<Text>().text = "VERY HARD LEVEL";
                     break;
                 }
