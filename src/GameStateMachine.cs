@@ -59,11 +59,11 @@ public class GameStateMachine : BasicStateMachine
 
         switch (PlayerPrefs.GetInt("Music"))
         {
-            case 1: // ON
+            case g_Constants.ON:
                     if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Music.isPlaying.Equals(false))
                         g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Music.Play();
                 break;
-            case 0: // OFF
+            case g_Constants.OFF:
                     if (g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Music.isPlaying.Equals(true))
                         g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Music.Stop();
                 break;
@@ -523,13 +523,13 @@ public class GameStateMachine : BasicStateMachine
     private void InitSoundSettings()
     {
         if (!PlayerPrefs.HasKey("Sound"))
-            PlayerPrefs.SetInt("Sound", 1);
+            PlayerPrefs.SetInt("Sound", g_Constants.ON);
     }
 
     private void InitMusicSettings()
     {
         if (!PlayerPrefs.HasKey("Music"))
-            PlayerPrefs.SetInt("Music", 1);
+            PlayerPrefs.SetInt("Music", g_Constants.ON);
     }
 
     private void InitStore()

@@ -70,7 +70,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 			// posts nothing and stores nothing.
 			switch(difficulty)
 			{
-			case 0: // VERY EASY
+			case g_Constants.GAME_DIFFICULTY_VERY_EASY:
 				Social.ReportScore(score, "LEADERBOARD_ID_VERY_EASY",(bool success) => {
 					switch(success){
 					case false:
@@ -103,7 +103,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 					}
 				});
 				break;
-			case 1:
+			case g_Constants.GAME_DIFFICULTY_EASY:
 				Social.ReportScore(score, "LEADERBOARD_ID_EASY",(bool success) => {
 					switch(success){
 					case false:
@@ -131,7 +131,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 					}
 				});
 				break;
-			case 2:
+			case g_Constants.GAME_DIFFICULTY_NORMAL:
 				Social.ReportScore(score, "LEADERBOARD_ID_NORMAL",(bool success) => {
 					switch(success){
 					case false:
@@ -159,7 +159,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 					}
 				});
 				break;
-			case 3:
+			case g_Constants.GAME_DIFFICULTY_HARD:
 				Social.ReportScore(score, "LEADERBOARD_ID_HARD",(bool success) => {
 					switch(success){
 					case false:
@@ -187,7 +187,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 					}
 				});
 				break;
-			case 4:
+			case g_Constants.GAME_DIFFICULTY_VERY_HARD:
 				Social.ReportScore(score, "LEADERBOARD_ID_VERY_HARD",(bool success) => {
 					switch(success){
 					case false:

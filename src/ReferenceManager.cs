@@ -379,14 +379,14 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
         // that value.
         switch(PlayerPrefs.GetInt("Sound"))
         {
-            case 1:
+            case g_Constants.ON:
                 {
-                    PlayerPrefs.SetInt("Sound", 0);
+                    PlayerPrefs.SetInt("Sound", g_Constants.OFF);
                     break;
                 }
-            case 0:
+            case g_Constants.OFF:
                 {
-                    PlayerPrefs.SetInt("Sound", 1);
+                    PlayerPrefs.SetInt("Sound", g_Constants.ON);
                     break;
                 }
         }
@@ -396,14 +396,14 @@ public class ReferenceManager : g_SingletonMonoBehaviour<ReferenceManager>
     {
         switch (PlayerPrefs.GetInt("Music"))
         {
-            case 1:
+            case g_Constants.ON:
                 {
-                    PlayerPrefs.SetInt("Music", 0);
+                    PlayerPrefs.SetInt("Music", g_Constants.OFF);
                     break;
                 }
-            case 0:
+            case g_Constants.OFF:
                 {
-                    PlayerPrefs.SetInt("Music", 1);
+                    PlayerPrefs.SetInt("Music", g_Constants.ON);
                     break;
                 }
         }

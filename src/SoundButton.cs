@@ -6,11 +6,11 @@ public class SoundButton : MonoBehaviour {
 
 		switch(PlayerPrefs.GetInt("Sound"))
 		{
-			case 1:
+			case g_Constants.ON:
 				GetComponent<UnityEngine.UI.Image>().color = Color.white;
 				break;
 				
-			case 0:
+			case g_Constants.OFF:
 				GetComponent<UnityEngine.UI.Image>().color = Color.gray;
 				break;
 		}
