@@ -356,11 +356,11 @@ public class GameStateMachine : BasicStateMachine
                 // eulerAngles.z is reported in the 0..360 range, so a target angle that is
                 // negative or at least 360 never lands within 0.5 of it, and that rotation never
                 // reaches the snap branch.
-                float temp = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation.eulerAngles.z;
+                float z_rotation = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation.eulerAngles.z;
 
-                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_RotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
+                z_rotation = Mathf.Lerp(z_rotation, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_RotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
 
-                g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, temp));
+                g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, z_rotation));
             }
             else
             {
@@ -377,11 +377,11 @@ public class GameStateMachine : BasicStateMachine
             // interpolate between the 2 values. Else just set the target to the correct rotation.
             if (Mathf.Abs(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation.eulerAngles.z - g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation) > 0.5f)
             {
-                float temp = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation.eulerAngles.z;
+                float z_rotation = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation.eulerAngles.z;
 
-                temp = Mathf.Lerp(temp, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
+                z_rotation = Mathf.Lerp(z_rotation, g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneRotationInfo.m_TargetRotation, Time.smoothDeltaTime * g_Constants.ROTATION_SPEED);
 
-                g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, temp));
+                g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_InsaneTarget.transform.rotation = Quaternion.Euler(new Vector3(0, 0, z_rotation));
             }
             else
             {

@@ -14,7 +14,7 @@ public class ObjectPool : MonoBehaviour
 
     #region Variables
     public int g_DefaultBulletPoolCount = 10;
-    GameObject g_BulletArchetype;
+    GameObject m_BulletArchetype;
     #endregion
 
     #region Public Functions
@@ -24,9 +24,9 @@ public class ObjectPool : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        g_BulletArchetype = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_BulletArchetype;
+        m_BulletArchetype = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_BulletArchetype;
 
-        if (g_BulletArchetype == null)
+        if (m_BulletArchetype == null)
         {
             Debug.LogError("ASSIGN THE BULLET PREFAB");
         }
@@ -37,17 +37,17 @@ public class ObjectPool : MonoBehaviour
         // Instantiate.
         for(int i = 0; i < g_DefaultBulletPoolCount; i++)
         {
-            GameObject bullet = (GameObject)Instantiate(g_BulletArchetype, Vector3.zero, Quaternion.identity);
+            GameObject bullet = (GameObject)Instantiate(m_BulletArchetype, Vector3.zero, Quaternion.identity);
             bullet.transform.SetParent(this.transform, false);
             bullet.SetActive(false);
-            PooledBullets tmp = new PooledBullets();
-            tmp.m_Bullet = bullet;
+            PooledBullets pooled_bullet = new PooledBullets();
+            pooled_bullet.m_Bullet = bullet;
             // The bullet keeps its own pool entry so it can hand that exact entry back to
             // ReturnObjectToPool.
-            tmp.m_Bullet.GetComponent<BulletBehaviour>().SetPool(tmp);
-            tmp.m_Bullet.GetComponent<BulletBehaviour>().InitBullet(false);
-            tmp.m_InUse = false;
-            g_BulletPool.Add(tmp);
+            pooled_bullet.m_Bullet.GetComponent<BulletBehaviour>().SetPool(pooled_bullet);
+            pooled_bullet.m_Bullet.GetComponent<BulletBehaviour>().InitBullet(false);
+            pooled_bullet.m_InUse = false;
+            g_BulletPool.Add(pooled_bullet);
             
             // Moves the pool holder far off screen so any parked bullet that shows up is easy to
             // spot.
@@ -71,7 +71,7 @@ public class ObjectPool : MonoBehaviour
         if(object.ReferenceEquals(request_bullet, null))
         {
             request_bullet = new PooledBullets();
-            GameObject bullet = (GameObject)Instantiate(g_BulletArchetype, Vector3.zero, Quaternion.identity);
+            GameObject bullet = (GameObject)Instantiate(m_BulletArchetype, Vector3.zero, Quaternion.identity);
             request_bullet.m_Bullet = bullet;
             request_bullet.m_Bullet.GetComponent<BulletBehaviour>().SetPool(request_bullet);
 
@@ -82,7 +82,7 @@ public class ObjectPool : MonoBehaviour
         // so it is rebuilt in place.
         if (request_bullet.m_Bullet == null)
         {
-            GameObject bullet = (GameObject)Instantiate(g_BulletArchetype, Vector3.zero, Quaternion.identity);
+            GameObject bullet = (GameObject)Instantiate(m_BulletArchetype, Vector3.zero, Quaternion.identity);
             request_bullet.m_Bullet = bullet;
             request_bullet.m_Bullet.GetComponent<BulletBehaviour>().SetPool(request_bullet);
             request_bullet.m_Bullet.GetComponent<BulletBehaviour>().InitBullet(insane);
@@ -124,14 +124,14 @@ public class ObjectPool : MonoBehaviour
                 }
             case (int)GameDifficulty.VERY_HARD:
                 {
-                    int num = UnityEngine.Random.Range(0, g_Constants.FIRE_POSITIONS_VERY_HARD.Count);
-                    request_bullet.m_Bullet.transform.position = g_Constants.FIRE_POSITIONS_VERY_HARD[num];
+                    int fire_position_index = UnityEngine.Random.Range(0, g_Constants.FIRE_POSITIONS_VERY_HARD.Count);
+                    request_bullet.m_Bullet.transform.position = g_Constants.FIRE_POSITIONS_VERY_HARD[fire_position_index];
 
 
                     // The fire position index picks the target: index 0 fires at m_CurrentTarget,
                     // index 1 at m_InsaneTarget. Any other index leaves the target unset, so this
                     // switch has to grow with the list.
-                    switch (num)
+                    switch (fire_position_index)
                     {
                         case 0:
                             request_bullet.m_Bullet.GetComponent<BulletBehaviour>().SetTarget(g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_CurrentTarget.GetComponent<Target>());
