@@ -63,7 +63,7 @@ public class GooglePlayBehaviour : MonoBehaviour {
 	/// once that is through.
 	/// </summary>
 	public void PostHighScore(){
-		int score = ReferenceManager.g_Instance.m_Score;
+		int score = g_SingletonMonoBehaviour<ReferenceManager>.g_Instance.m_Score;
 		int difficulty = g_SingletonMonoBehaviour<GameStateMachine>.g_Instance.GetDifficulty();
 		Action post = () => {
 			// Difficulty values 0 to 4 each map to one leaderboard and one local key; any other value

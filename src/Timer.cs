@@ -8,8 +8,7 @@ public class Timer
     /// </summary>
     public float UpdateTimers(float given_timer, float reset_value = 0)
     {
-        float time = Time.deltaTime;
-        given_timer -= time;
+        given_timer -= Time.deltaTime;
 
         if(given_timer <= 0)
         {
