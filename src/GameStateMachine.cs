@@ -574,8 +574,7 @@ public class GameStateMachine : BasicStateMachine
 
     /// <summary>
     /// INIT, LOADING and INTERLUDE each call SetState from inside EnterState, so startup chains
-    /// straight through to MAINMENU. Whether the nested call re-enters before this call returns
-    /// depends on BasicStateMachine.
+    /// straight through to MAINMENU before the first SetState returns.
     /// </summary>
     public override void EnterState()
     {
@@ -595,8 +594,8 @@ public class GameStateMachine : BasicStateMachine
                 InitGPG();
 
                 SetState((int)eState.LOADING);
-                // Set after SetState returns. If the state change enters MAINMENU synchronously,
-                // this still runs, since nothing there reads m_Speed.
+                // Set after SetState returns, when MAINMENU is already entered; nothing there
+                // reads m_Speed.
                 m_Speed = g_Constants.BULLET_SPEED;
 
                 break;
